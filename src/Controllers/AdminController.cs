@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Policy;
+using System.Web;
+using System.Web.Mvc;
+using BooksGallery.Models;
+
+namespace BooksGallery.Controllers
+{
+    public class AdminController : Controller
+    {
+        //USERS AND ADMIN
+        MyDatabaseEntities db = new MyDatabaseEntities();
+        public ActionResult viewAll()
+        {
+            return View(db.SignUps.ToList());
+        }
+        //USERS AND ADMIN
+        //PRODUCTS
+        public ActionResult viewProducts()
+        {
+            return View(db.products.ToList());
+        }
+        //PRODUCTS
+       
+       
+        public ActionResult edit(String code)
+        {
+            return View(db.products.Find(code));
+        }
+     
+        public ActionResult DeleteProduct(String code)
+        {
+            product p = db.products.Find(code);
+            db.products.Remove(p);
+            db.SaveChanges();
+            return RedirectToAction("viewProducts");
+        }
+        [HttpPost]
+        [ActionName("edit")]
+        public ActionResult Edit(product p)
+        {
+
+            for (int i = 0; i < Request.Files.Count; i++)
+            {
+                var file = Request.Files[i];
+                if (file.FileName.Equals(""))
+                {
+                    //Do nothing . photo will same as it saved earlier
+                }
+                else
+                {
+                    string fileName = System.IO.Path.GetFileName(file.FileName);
+                    file.SaveAs(Server.MapPath("~/Files/" + fileName));
+                    p.photo = fileName;
+
+                }
+
+
+
+            }
+            db.Entry(p).State = System.Data.Entity.EntityState.Modified;
+            db.SaveChanges();
+            return RedirectToAction("viewProducts");
+        }
+        public ActionResult Delete(int id)
+        {
+            SignUp user = db.SignUps.Find(id);
+            db.SignUps.Remove(user);
+            db.SaveChanges();
+            return RedirectToAction("viewAll");
+        }
+        public JsonResult checkUser()
+        {
+            string code = Request["code"];
+            return db.products.Find(code) != null ? Json(true, JsonRequestBehavior.AllowGet) : Json(false, JsonRequestBehavior.AllowGet);
+        }
+
+        public ActionResult products()
+        {
+            return View();
+        }
+        [HttpPost]
+        [ActionName("products")]
+        public ActionResult Products(product p)
+        {
+
+            if (ModelState.IsValid)
+            {
+                for (int i = 0; i < Request.Files.Count; i++)
+                {
+                    var file = Request.Files[i];
+
+                    string fileName = System.IO.Path.GetFileName(file.FileName);
+                    file.SaveAs(Server.MapPath("~/Files/" + fileName));
+                    p.photo = fileName;
+
+
+                }
+
+                db.products.Add(p);
+                db.SaveChanges();
+                return RedirectToAction("Index", "Home");
+            }
+
+            return View(p);
+
+        }
+
+    }
+}

@@ -1,0 +1,455 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using BooksGallery.Models;
+
+namespace BooksGallery.Controllers
+{
+
+    public class HomeController : Controller
+    {
+        MyDatabaseEntities db = new MyDatabaseEntities();
+        public ActionResult Index()
+        {
+            return View();
+        }
+        public ActionResult contact()
+        {
+            return View();
+        }
+        public ActionResult checkout()
+        {
+            return View();
+        }
+
+        public ActionResult login()
+        {
+            return View();
+        }
+      
+        public ActionResult products(String cat)
+        {
+            Session["prod"] = "on";
+            String cate;//variable to hold  cate value to U(utext) etc
+            List<product> p = null;
+
+            if (cat == "Ebooks")
+            {
+                Session["category"] = "English Text books Collection";
+                cate = "etext";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+            else if (cat == "Enovel")
+            {
+                Session["category"] = "English Novel books Collection";
+                cate = "enovel";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+            else if (cat == "Estory")
+            {
+                Session["category"] = "English Stories books Collection";
+                cate = "story";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+            else if (cat == "Ehistory")
+            {
+                cate = "ehistory";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+            else if (cat == "uBooks")
+            {
+                cate = "utext";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+            else if (cat == "Unovel")
+            {
+                cate = "unovel";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+            else if (cat == "Upoetry")
+            {
+                cate = "upoetry";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+            else if (cat == "Ugk")
+            {
+                cate = "ugk";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+
+            else if (cat == "Ihistory")
+            {
+                cate = "ihistory";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+            else if (cat == "Ihadith")
+            {
+                 cate = "ihadith";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+            else if (cat == "Ipolitics")
+            {
+                 cate = "ipolitics";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+            else if (cat == "Iethics")
+            {
+                cate = "iethics";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+            else if (cat == "jocks")
+            {
+                cate = "safar nama";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+            else if (cat == "riddles")
+            {
+                cate = "riddle";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+
+            else if (cat == "motiv")
+            {
+               cate = "ipolitics";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+            else if (cat == "safar")
+            {
+                cate = "safar nama";
+                 p = (from x in db.products
+                        where x.category == cate
+                        select x).ToList();
+            }
+
+                return View(p);
+            
+        }
+
+
+        public ActionResult register()
+        {
+            return View();
+        }
+        public ActionResult single(String code)
+        {
+            var user = db.products.Find(code);
+            if (user == null)
+            {
+                return HttpNotFound();
+            }
+            return View(user);
+        }
+        public JsonResult checkUser()
+        {
+            String uname = Request["uname"];
+
+            SignUp p = db.SignUps.FirstOrDefault(x => x.uname == uname);
+          if (p != null)
+            {
+                return Json(true, JsonRequestBehavior.AllowGet);
+                
+            }
+            return Json(false, JsonRequestBehavior.AllowGet);
+        }
+        [HttpPost]
+        [ActionName("register")]
+        public ActionResult registerUser(SignUp s)
+        {
+            s.type = "user";
+            if (ModelState.IsValid)
+            {
+
+                try
+                {
+
+                    for (int i = 0; i < Request.Files.Count; i++)
+                    {
+                        HttpPostedFileBase file = Request.Files[i]; //Uploaded file
+                        string fileName = System.IO.Path.GetFileName(file.FileName);
+                        file.SaveAs(Server.MapPath("~/Files/" + fileName));
+
+                        s.photo = fileName;
+
+                    }
+
+                    db.SignUps.Add(s);
+                    db.SaveChanges();
+                    return RedirectToAction("Index");
+                }
+                catch
+                {
+                    ViewBag.Message = "Upload failed";
+
+                    return RedirectToAction("Index");
+                }
+            }
+            return View(s);
+        }
+        [HttpPost]
+        public ActionResult checkLogin()
+        {
+            string uname = Request["uname"];
+            string password = Request["password"];
+            SignUp p= db.SignUps.FirstOrDefault(x => x.uname == uname && x.password == password);
+            
+            if (p != null)
+            {
+                Session["Username"] = p.uname;
+                Session["UserId"] = p.Id;
+                Session["type"] = p.type;
+
+                ModelState.AddModelError("Code", "Code Already Exist");
+
+              
+                ViewBag.Message = "Successfully logged in";
+
+                return RedirectToAction("Index");
+
+            }
+            ViewBag.Message = "Error !invalid userName or password";
+            return RedirectToAction("login");
+        }
+        public ActionResult logout()
+        {
+            if (Session["Username"] != null && Session["UserId"] != null)
+            {
+                Session["Username"] = null;
+                Session["UserId"] = null;
+                return RedirectToAction("index");
+            }
+
+
+
+            return RedirectToAction("index");
+
+
+        }
+        public ActionResult forget()
+        {
+            return View();
+        }
+        public JsonResult forgetpass()
+        {
+            string uname = Request["uname"];
+            SignUp u = db.SignUps.FirstOrDefault(x=> x.uname== uname);
+            if(u!= null)
+            {
+                return Json(u, JsonRequestBehavior.AllowGet);
+            }
+            
+            return Json("", JsonRequestBehavior.AllowGet);
+        }
+
+        [HttpPost]
+        public ActionResult resetPass(SignUp user)
+        {
+            db.Entry(user).State = System.Data.Entity.EntityState.Modified;
+            db.SaveChanges();
+            return RedirectToAction("login");
+        }
+
+        [HttpPost]
+
+        public ActionResult showPass()
+        {
+            string sec = Request["secretQuiz"];
+            string ans = Request["secretAns"];
+            string uname = Request["uname"];
+
+            SignUp p= db.SignUps.FirstOrDefault(x => x.uname == uname && x.secretQuiz == sec && x.secretAns == ans);
+           
+            if (p!=null)
+            {
+                return View(p);
+
+            }
+
+            ViewBag.Message = "Error! Please Enter correct Email";
+            return RedirectToAction("login");
+        }
+
+
+
+
+        //CART STUFF
+        [HttpPost]
+        public ActionResult saveCart(product books)
+        {
+            cart c = new cart();
+            if (Session["UserId"] != null && Session["Username"] != null)
+            {
+                c.userId = (int)Session["UserId"];
+                c.uName = (String)Session["Username"];
+                c.bCode = books.code;
+                c.bName = books.name;
+                c.bAuthor = books.author;
+                c.bPrice = books.price;
+                c.bPhoto = books.photo;
+                c.bCategory = books.category;
+                db.carts.Add(c);
+                db.SaveChanges();
+                return RedirectToAction("viewCart");
+            }
+            else
+            {
+                return RedirectToAction("single");
+            }
+
+        }
+
+        public ActionResult viewCart()
+        {
+            if (Session["UserId"] != null && Session["Username"] != null)
+            {
+                int userId = (int)Session["UserId"];
+                String userName = (String)Session["Username"];
+                List<cart> f = (from x in db.carts where x.userId == userId   select x).ToList();
+                int sum = 0;
+                Session["items"] = f.Count();
+                foreach (cart x in f)
+                {
+                    sum = sum + x.bPrice;
+                }
+                Session["price"] = sum;
+
+
+
+                return View(f);
+            }
+          
+
+            return RedirectToAction("index");
+        }
+
+        public JsonResult getItem()
+        {
+            String val = Request["searchtype"];
+
+            List<String> allValues = new List<string>();
+
+            if (val != null)
+            {
+                if (val.Equals("Author"))
+                {
+                    allValues.Add("charless");
+                    allValues.Add("Umera_Ahmad");
+                    allValues.Add("nimra_ahmad");
+                    allValues.Add("Ahmad_Nadeem_Qasmi");
+                    allValues.Add("Allama_Iqbal");
+                    allValues.Add("Wasi_shah");
+                    allValues.Add("Nasir_kazmi");
+                    allValues.Add("Dr_Tahirul_Qadri");
+                    allValues.Add("William_Shakspear");
+                    allValues.Add("Agatha_christie");
+                    allValues.Add("Allan_Moore");
+                }
+                if (val.Equals("Price"))
+                {
+                    allValues.Add("100-1000");
+                    allValues.Add("1000-5000");
+                    allValues.Add("5000-10000");
+                   
+                }
+                return Json(allValues, JsonRequestBehavior.AllowGet);
+            }
+            return Json(false, JsonRequestBehavior.AllowGet);
+        }
+
+        public ActionResult search()
+        {
+            int start = 0;
+            int end = 0;
+            List<product> search = new List<product>();
+            String t = Request.Form["type"];
+            String v = Request.Form["value"];
+
+            if (t == "Author")
+            {
+               
+                List<product> f = (from x in db.products   where x.author == v select x).ToList();
+                
+                return View(f);
+            }
+            else if (t == "Price")
+            {
+                String[] items=v.Split('-');
+                start = Int32.Parse(items[0]);
+                end = Int32.Parse(items[1]);
+                List<product> f = (from d in db.products where d.price>=start && d.price<end select d).ToList();
+               
+                return View(f);
+            }
+            return RedirectToAction("index");
+
+        }
+
+
+        public ActionResult editProfile()
+        {
+            int id = (int)Session["UserId"];
+            var user = db.SignUps.Find(id);
+            return View(user);
+        }
+        [HttpPost]
+        [ActionName("edit")]
+        public ActionResult Edit(SignUp s)
+        {
+            s.type = "user";
+            for (int i = 0; i < Request.Files.Count; i++)
+            {
+                var file = Request.Files[i];
+                if (file.FileName.Equals(""))
+                {
+                    //Do nothing . photo will same as it saved earlier
+                }
+                else
+                {
+                    string fileName = System.IO.Path.GetFileName(file.FileName);
+                    file.SaveAs(Server.MapPath("~/Files/" + fileName));
+                    s.photo = fileName;
+
+                }
+
+
+
+            }
+
+            db.Entry(s).State = System.Data.Entity.EntityState.Modified;
+            db.SaveChanges();
+            return RedirectToAction("index");
+        }
+    }
+
+}
