@@ -1,0 +1,1 @@
+<%@ Application Inherits="BooksGallery.MvcApplication" Language="C#" %>

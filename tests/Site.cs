@@ -1,0 +1,54 @@
+using System.Diagnostics;
+using System.Net;
+
+// Copies the built site (src/) to a temporary folder with a fresh database, serves it there with start.sh
+// on port 8190, and stops it at the end. Each Client() keeps its own cookies, so its own session.
+public class Site : IDisposable
+{
+    static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
+    public readonly string Dir = Directory.CreateTempSubdirectory().FullName;
+    readonly Process server;
+
+    public Site()
+    {
+        Process.Start("cp", ["-r", Root + "/src/.", Dir]).WaitForExit();
+        File.Delete(Dir + "/App_Data/MyDatabase.sqlite");
+        if (Directory.Exists(Dir + "/Files")) Directory.Delete(Dir + "/Files", true);
+        server = Process.Start(Root + "/start.sh", ["8190", Dir]);
+        for (var until = DateTime.Now.AddMinutes(3); ; Thread.Sleep(1000))
+        {
+            try { if (Client().GetAsync("").Result.IsSuccessStatusCode) break; } catch (AggregateException) { }
+            if (DateTime.Now > until) throw new TimeoutException("the site did not start");
+        }
+    }
+
+    public HttpClient Client() => new(new HttpClientHandler { CookieContainer = new CookieContainer() })
+        { BaseAddress = new Uri("http://127.0.0.1:8190/"), Timeout = TimeSpan.FromMinutes(2) };
+
+    public void Dispose()
+    {
+        server.Kill(true);
+        Directory.Delete(Dir, true);
+    }
+}
+
+[CollectionDefinition("site")]
+public class SiteCollection : ICollectionFixture<Site> { }
+
+public static class Http
+{
+    // Where the request ended after redirects, and the page it got there.
+    public static (string Path, string Body) Get(this HttpClient c, string url) => Read(c.GetAsync(url).Result);
+
+    // Posts "a=1&b=2" as a multipart form, with a small file for the input named in "input=name.png".
+    public static (string Path, string Body) Post(this HttpClient c, string url, string fields, string? file = null)
+    {
+        var form = new MultipartFormDataContent();
+        foreach (var kv in fields.Split('&').Select(f => f.Split('=', 2))) form.Add(new StringContent(kv[1]), kv[0]);
+        if (file != null) form.Add(new ByteArrayContent("img"u8.ToArray()), file.Split('=')[0], file.Split('=')[1]);
+        return Read(c.PostAsync(url, form).Result);
+    }
+
+    static (string, string) Read(HttpResponseMessage r) =>
+        (r.RequestMessage!.RequestUri!.PathAndQuery, r.Content.ReadAsStringAsync().Result);
+}
