@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Net;
+using System.Text.RegularExpressions;
 
 // Copies the built site (src/) to a temporary folder with a fresh database, serves it there with start.sh
 // on port 8190, and stops it at the end. Each Client() keeps its own cookies, so its own session.
@@ -41,13 +42,17 @@ public static class Http
     public static (string Path, string Body) Get(this HttpClient c, string url) => Read(c.GetAsync(url).Result);
 
     // Posts "a=1&b=2" as a multipart form, with a small file for the input named in "input=name.png".
-    public static (string Path, string Body) Post(this HttpClient c, string url, string fields, string? file = null)
+    public static (string Path, string Body) Post(this HttpClient c, string url, string fields, string file = null)
     {
         var form = new MultipartFormDataContent();
         foreach (var kv in fields.Split('&').Select(f => f.Split('=', 2))) form.Add(new StringContent(kv[1]), kv[0]);
         if (file != null) form.Add(new ByteArrayContent("img"u8.ToArray()), file.Split('=')[0], file.Split('=')[1]);
         return Read(c.PostAsync(url, form).Result);
     }
+
+    // The fields of the form on a page, as Post takes them.
+    public static string FormOf(string page) => string.Join("&", Regex.Matches(page,
+        "name=\"(\\w+)\" type=\"(?:hidden|text)\" value=\"([^\"]*)\"").Select(m => m.Groups[1] + "=" + WebUtility.HtmlDecode(m.Groups[2].Value)));
 
     static (string, string) Read(HttpResponseMessage r) =>
         (r.RequestMessage!.RequestUri!.PathAndQuery, r.Content.ReadAsStringAsync().Result);
