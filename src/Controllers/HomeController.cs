@@ -324,7 +324,7 @@ namespace BooksGallery.Controllers
             }
             else
             {
-                return RedirectToAction("single");
+                return RedirectToAction("single", new { code = books.code });
             }
 
         }
