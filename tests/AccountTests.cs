@@ -1,7 +1,7 @@
 [Collection("site")]
 public class AccountTests(Site site)
 {
-    const string Fields = "fname=Ann&lname=Lee&password=pw&age=30&secretQuiz=Pet?&secretAns=cat&email=a@b.c&uname=";
+    public const string Fields = "fname=Ann&lname=Lee&password=pw&age=30&secretQuiz=Pet?&secretAns=cat&email=a@b.c&uname=";
 
     HttpClient Registered(string uname)
     {

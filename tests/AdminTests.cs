@@ -35,7 +35,7 @@ public class AdminTests(Site site)
     public void AnAdminSeesTheUsersAndDeletesOne()
     {
         var c = site.Client();
-        c.Post("Home/register", "fname=A&lname=B&password=pw&age=30&secretQuiz=Q&secretAns=A&email=e&uname=boss", "photo=b.png");
+        c.Post("Home/register", AccountTests.Fields + "boss", "photo=b.png");
         Process.Start("sqlite3", [site.Dir + "/App_Data/MyDatabase.sqlite", "UPDATE SignUps SET type = 'admin' WHERE uname = 'boss'"]).WaitForExit();
         Assert.Contains("href=\"/Admin/viewAll\"", c.Post("Home/checkLogin", "uname=boss&password=pw").Body);
         var id = Regex.Match(c.Get("Admin/viewAll").Body, "boss: .*?/Admin/Delete/(\\d+)").Groups[1].Value;

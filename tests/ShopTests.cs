@@ -34,7 +34,7 @@ public class ShopTests(Site site)
         var book = Http.FormOf(c.Get("Home/single?code=crt1").Body);
         Assert.Equal("/Home/single?code=crt1", c.Post("Home/saveCart", book).Path);
         Assert.Equal("/", c.Get("Home/viewCart").Path);
-        c.Post("Home/register", "fname=A&lname=B&password=pw&age=30&secretQuiz=Q&secretAns=A&email=e&uname=buyer", "photo=b.png");
+        c.Post("Home/register", AccountTests.Fields + "buyer", "photo=b.png");
         c.Post("Home/checkLogin", "uname=buyer&password=pw");
         var (path, cart) = c.Post("Home/saveCart", book);
         Assert.Equal("/Home/viewCart", path);
