@@ -6,7 +6,7 @@ public class AccountTests(Site site)
     HttpClient Registered(string uname)
     {
         var c = site.Client();
-        Assert.Equal("/", c.Post("Home/register", Fields + uname, $"photo={uname}.png").Path);
+        Assert.Equal("/", c.Post("Home/register", Fields + uname, "photo=me.png").Path);
         return c;
     }
 
@@ -15,17 +15,20 @@ public class AccountTests(Site site)
     {
         var c = Registered("reg");
         Assert.Equal("true", c.Get("Home/checkUser?uname=reg").Body);
-        Assert.True(File.Exists(site.Dir + "/Files/reg.png"));
+        c.Post("Home/checkLogin", "uname=reg&password=pw");
+        Assert.True(File.Exists(site.Dir + "/Files/" + Http.PhotoOf(c.Get("Home/editProfile").Body)));
     }
 
     [Fact]
-    public void RegisterWithAnEmptyFieldShowsTheFormAgain()
+    public void RegisterWithAnEmptyFieldOrNoImageShowsTheFormAgain()
     {
         var c = site.Client();
         Assert.Contains("This field is required", c.Post("Home/register", Fields.Replace("Ann", "") + "nofname", "photo=n.png").Body);
         Assert.Contains("This field is required", c.Post("Home/register", Fields + "nophoto").Body);
         Assert.Equal("false", c.Get("Home/checkUser?uname=nofname").Body);
+        Assert.Contains("Choose a jpg, png or gif image", c.Post("Home/register", Fields + "notes", "photo=notes.txt").Body);
         Assert.Equal("false", c.Get("Home/checkUser?uname=nophoto").Body);
+        Assert.Equal("false", c.Get("Home/checkUser?uname=notes").Body);
     }
 
     [Fact]
@@ -41,7 +44,7 @@ public class AccountTests(Site site)
     public void ForgottenPasswordIsShownForTheRightAnswerAndCanBeReset()
     {
         var c = Registered("fgt");
-        Assert.Contains("\"secretQuiz\":\"Pet?\"", c.Get("Home/forgetpass?uname=fgt").Body);
+        Assert.Equal("{\"secretQuiz\":\"Pet?\"}", c.Get("Home/forgetpass?uname=fgt").Body);
         Assert.Equal("/Home/login", c.Post("Home/showPass", "uname=fgt&secretQuiz=Pet?&secretAns=dog").Path);
         var page = c.Post("Home/showPass", "uname=fgt&secretQuiz=Pet?&secretAns=cat").Body;
         Assert.Contains("Your password is pw", page);
@@ -54,9 +57,10 @@ public class AccountTests(Site site)
     {
         var c = Registered("edt");
         c.Post("Home/checkLogin", "uname=edt&password=pw");
-        c.Post("Home/edit", Http.FormOf(c.Get("Home/editProfile").Body).Replace("fname=Ann", "fname=Bob"));
+        var before = c.Get("Home/editProfile").Body;
+        c.Post("Home/edit", Http.FormOf(before).Replace("fname=Ann", "fname=Bob"));
         var page = c.Get("Home/editProfile").Body;
         Assert.Contains("value=\"Bob\"", page);
-        Assert.Contains("value=\"edt.png\"", page);
+        Assert.Equal(Http.PhotoOf(before), Http.PhotoOf(page));
     }
 }

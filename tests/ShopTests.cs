@@ -5,9 +5,8 @@ public class ShopTests(Site site)
 {
     HttpClient WithBook(string code, int price = 500)
     {
-        var c = site.Client();
-        c.Post("Admin/products", $"code={code}&name=Book {code}&author=Allama_Iqbal&price={price}&category=etext", $"photo={code}.png");
-        return c;
+        site.Admin().Post("Admin/products", $"code={code}&name=Book {code}&author=Allama_Iqbal&price={price}&category=etext", "photo=cover.png");
+        return site.Client();
     }
 
     [Fact]

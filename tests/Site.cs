@@ -3,7 +3,7 @@ using System.Net;
 using System.Text.RegularExpressions;
 
 // Copies the built site (src/) to a temporary folder with a fresh database, serves it there with start.sh
-// on port 8190, and stops it at the end. Each Client() keeps its own cookies, so its own session.
+// on port 8190 with a user "admin" made admin, and stops it at the end. Each Client() keeps its own cookies, so its own session.
 public class Site : IDisposable
 {
     static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
@@ -21,6 +21,16 @@ public class Site : IDisposable
             try { if (Client().GetAsync("").Result.IsSuccessStatusCode) break; } catch (AggregateException) { }
             if (DateTime.Now > until) throw new TimeoutException("the site did not start");
         }
+        Client().Post("Home/register", AccountTests.Fields + "admin", "photo=me.png");
+        Process.Start("sqlite3", [Dir + "/App_Data/MyDatabase.sqlite", "UPDATE SignUps SET type = 'admin' WHERE uname = 'admin'"]).WaitForExit();
+    }
+
+    // A client logged in as the admin that the site was given above.
+    public HttpClient Admin()
+    {
+        var c = Client();
+        c.Post("Home/checkLogin", "uname=admin&password=pw");
+        return c;
     }
 
     public HttpClient Client() => new(new HttpClientHandler { CookieContainer = new CookieContainer() })
@@ -53,6 +63,9 @@ public static class Http
     // The fields of the form on a page, as Post takes them.
     public static string FormOf(string page) => string.Join("&", Regex.Matches(page,
         "name=\"(\\w+)\" type=\"(?:hidden|text)\" value=\"([^\"]*)\"").Select(m => m.Groups[1] + "=" + WebUtility.HtmlDecode(m.Groups[2].Value)));
+
+    // The photo file name that a profile or book form keeps.
+    public static string PhotoOf(string page) => Regex.Match(page, "name=\"photo\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
 
     static (string, string) Read(HttpResponseMessage r) =>
         (r.RequestMessage!.RequestUri!.PathAndQuery, r.Content.ReadAsStringAsync().Result);

@@ -12,6 +12,13 @@ namespace BooksGallery.Controllers
     {
         //USERS AND ADMIN
         MyDatabaseEntities db = new MyDatabaseEntities();
+        protected override void OnActionExecuting(ActionExecutingContext filterContext)
+        {
+            if ((String)Session["type"] != "admin")
+            {
+                filterContext.Result = RedirectToAction("login", "Home");
+            }
+        }
         public ActionResult viewAll()
         {
             return View(db.SignUps.ToList());
@@ -33,6 +40,10 @@ namespace BooksGallery.Controllers
         public ActionResult DeleteProduct(String code)
         {
             product p = db.products.Find(code);
+            if (p == null)
+            {
+                return HttpNotFound();
+            }
             db.products.Remove(p);
             db.SaveChanges();
             return RedirectToAction("viewProducts");
@@ -51,7 +62,12 @@ namespace BooksGallery.Controllers
                 }
                 else
                 {
-                    string fileName = System.IO.Path.GetFileName(file.FileName);
+                    string fileName = HomeController.PhotoName(file);
+                    if (fileName == null)
+                    {
+                        ModelState.AddModelError("photo", "Choose a jpg, png or gif image");
+                        return View(p);
+                    }
                     file.SaveAs(Server.MapPath("~/Files/" + fileName));
                     p.photo = fileName;
 
@@ -67,6 +83,10 @@ namespace BooksGallery.Controllers
         public ActionResult Delete(int id)
         {
             SignUp user = db.SignUps.Find(id);
+            if (user == null)
+            {
+                return HttpNotFound();
+            }
             db.SignUps.Remove(user);
             db.SaveChanges();
             return RedirectToAction("viewAll");
@@ -92,7 +112,12 @@ namespace BooksGallery.Controllers
                 {
                     var file = Request.Files[i];
 
-                    string fileName = System.IO.Path.GetFileName(file.FileName);
+                    string fileName = HomeController.PhotoName(file);
+                    if (fileName == null)
+                    {
+                        ModelState.AddModelError("photo", "Choose a jpg, png or gif image");
+                        return View(p);
+                    }
                     file.SaveAs(Server.MapPath("~/Files/" + fileName));
                     p.photo = fileName;
 

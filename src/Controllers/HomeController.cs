@@ -197,7 +197,12 @@ namespace BooksGallery.Controllers
                     for (int i = 0; i < Request.Files.Count; i++)
                     {
                         HttpPostedFileBase file = Request.Files[i]; //Uploaded file
-                        string fileName = System.IO.Path.GetFileName(file.FileName);
+                        string fileName = PhotoName(file);
+                        if (fileName == null)
+                        {
+                            ModelState.AddModelError("photo", "Choose a jpg, png or gif image");
+                            return View(s);
+                        }
                         file.SaveAs(Server.MapPath("~/Files/" + fileName));
 
                         s.photo = fileName;
@@ -212,7 +217,7 @@ namespace BooksGallery.Controllers
                 {
                     ViewBag.Message = "Upload failed";
 
-                    return RedirectToAction("Index");
+                    return View(s);
                 }
             }
             return View(s);
@@ -247,6 +252,7 @@ namespace BooksGallery.Controllers
             {
                 Session["Username"] = null;
                 Session["UserId"] = null;
+                Session["type"] = null;
                 return RedirectToAction("index");
             }
 
@@ -266,7 +272,7 @@ namespace BooksGallery.Controllers
             SignUp u = db.SignUps.FirstOrDefault(x=> x.uname== uname);
             if(u!= null)
             {
-                return Json(u, JsonRequestBehavior.AllowGet);
+                return Json(new { u.secretQuiz }, JsonRequestBehavior.AllowGet);
             }
             
             return Json("", JsonRequestBehavior.AllowGet);
@@ -275,6 +281,10 @@ namespace BooksGallery.Controllers
         [HttpPost]
         public ActionResult resetPass(SignUp user)
         {
+            if (!db.SignUps.Any(x => x.Id == user.Id && x.uname == user.uname && x.secretQuiz == user.secretQuiz && x.secretAns == user.secretAns && x.type == user.type))
+            {
+                return RedirectToAction("login");
+            }
             db.Entry(user).State = System.Data.Entity.EntityState.Modified;
             db.SaveChanges();
             return RedirectToAction("login");
@@ -310,6 +320,11 @@ namespace BooksGallery.Controllers
             cart c = new cart();
             if (Session["UserId"] != null && Session["Username"] != null)
             {
+                books = db.products.Find(books.code);
+                if (books == null)
+                {
+                    return HttpNotFound();
+                }
                 c.userId = (int)Session["UserId"];
                 c.uName = (String)Session["Username"];
                 c.bCode = books.code;
@@ -418,6 +433,10 @@ namespace BooksGallery.Controllers
 
         public ActionResult editProfile()
         {
+            if (Session["UserId"] == null)
+            {
+                return RedirectToAction("login");
+            }
             int id = (int)Session["UserId"];
             var user = db.SignUps.Find(id);
             return View(user);
@@ -426,7 +445,11 @@ namespace BooksGallery.Controllers
         [ActionName("edit")]
         public ActionResult Edit(SignUp s)
         {
-            s.type = "user";
+            if (Session["UserId"] == null || (int)Session["UserId"] != s.Id)
+            {
+                return RedirectToAction("login");
+            }
+            s.type = (String)Session["type"];
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 var file = Request.Files[i];
@@ -436,7 +459,12 @@ namespace BooksGallery.Controllers
                 }
                 else
                 {
-                    string fileName = System.IO.Path.GetFileName(file.FileName);
+                    string fileName = PhotoName(file);
+                    if (fileName == null)
+                    {
+                        ModelState.AddModelError("photo", "Choose a jpg, png or gif image");
+                        return View("editProfile", s);
+                    }
                     file.SaveAs(Server.MapPath("~/Files/" + fileName));
                     s.photo = fileName;
 
@@ -449,6 +477,14 @@ namespace BooksGallery.Controllers
             db.Entry(s).State = System.Data.Entity.EntityState.Modified;
             db.SaveChanges();
             return RedirectToAction("index");
+        }
+
+        // The name an uploaded photo gets in Files/: a new one, so that no other file is overwritten,
+        // or null when the file is not a jpg, png or gif image.
+        public static string PhotoName(HttpPostedFileBase file)
+        {
+            string ext = System.IO.Path.GetExtension(file.FileName).ToLower();
+            return new[] { ".jpg", ".jpeg", ".png", ".gif" }.Contains(ext) ? Guid.NewGuid() + ext : null;
         }
     }
 
