@@ -164,19 +164,19 @@ namespace BooksGallery.Controllers
         }
         public ActionResult single(String code)
         {
-            var user = db.products.Find(code);
-            if (user == null)
+            var book = db.products.Find(code);
+            if (book == null)
             {
                 return HttpNotFound();
             }
-            return View(user);
+            return View(book);
         }
         public JsonResult checkUser()
         {
             String uname = Request["uname"];
 
-            SignUp p = db.SignUps.FirstOrDefault(x => x.uname == uname);
-          if (p != null)
+            SignUp user = db.SignUps.FirstOrDefault(x => x.uname == uname);
+          if (user != null)
             {
                 return Json(true, JsonRequestBehavior.AllowGet);
                 
@@ -227,13 +227,13 @@ namespace BooksGallery.Controllers
         {
             string uname = Request["uname"];
             string password = Request["password"];
-            SignUp p= db.SignUps.FirstOrDefault(x => x.uname == uname && x.password == password);
+            SignUp user= db.SignUps.FirstOrDefault(x => x.uname == uname && x.password == password);
             
-            if (p != null)
+            if (user != null)
             {
-                Session["Username"] = p.uname;
-                Session["UserId"] = p.Id;
-                Session["type"] = p.type;
+                Session["Username"] = user.uname;
+                Session["UserId"] = user.Id;
+                Session["type"] = user.type;
 
                 ModelState.AddModelError("Code", "Code Already Exist");
 
@@ -298,11 +298,11 @@ namespace BooksGallery.Controllers
             string ans = Request["secretAns"];
             string uname = Request["uname"];
 
-            SignUp p= db.SignUps.FirstOrDefault(x => x.uname == uname && x.secretQuiz == sec && x.secretAns == ans);
+            SignUp user= db.SignUps.FirstOrDefault(x => x.uname == uname && x.secretQuiz == sec && x.secretAns == ans);
            
-            if (p!=null)
+            if (user!=null)
             {
-                return View(p);
+                return View(user);
 
             }
 
@@ -315,31 +315,31 @@ namespace BooksGallery.Controllers
 
         //CART STUFF
         [HttpPost]
-        public ActionResult saveCart(product books)
+        public ActionResult saveCart(product book)
         {
             cart c = new cart();
             if (Session["UserId"] != null && Session["Username"] != null)
             {
-                books = db.products.Find(books.code);
-                if (books == null)
+                book = db.products.Find(book.code);
+                if (book == null)
                 {
                     return HttpNotFound();
                 }
                 c.userId = (int)Session["UserId"];
                 c.uName = (String)Session["Username"];
-                c.bCode = books.code;
-                c.bName = books.name;
-                c.bAuthor = books.author;
-                c.bPrice = books.price;
-                c.bPhoto = books.photo;
-                c.bCategory = books.category;
+                c.bCode = book.code;
+                c.bName = book.name;
+                c.bAuthor = book.author;
+                c.bPrice = book.price;
+                c.bPhoto = book.photo;
+                c.bCategory = book.category;
                 db.carts.Add(c);
                 db.SaveChanges();
                 return RedirectToAction("viewCart");
             }
             else
             {
-                return RedirectToAction("single", new { code = books.code });
+                return RedirectToAction("single", new { code = book.code });
             }
 
         }
