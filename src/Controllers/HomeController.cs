@@ -349,11 +349,10 @@ namespace BooksGallery.Controllers
             if (Session["UserId"] != null && Session["Username"] != null)
             {
                 int userId = (int)Session["UserId"];
-                String userName = (String)Session["Username"];
-                List<cart> f = (from x in db.carts where x.userId == userId   select x).ToList();
+                List<cart> items = (from x in db.carts where x.userId == userId   select x).ToList();
                 int sum = 0;
-                Session["items"] = f.Count();
-                foreach (cart x in f)
+                Session["items"] = items.Count();
+                foreach (cart x in items)
                 {
                     sum = sum + x.bPrice;
                 }
@@ -361,7 +360,7 @@ namespace BooksGallery.Controllers
 
 
 
-                return View(f);
+                return View(items);
             }
           
 
@@ -406,25 +405,24 @@ namespace BooksGallery.Controllers
         {
             int start = 0;
             int end = 0;
-            List<product> search = new List<product>();
-            String t = Request.Form["type"];
-            String v = Request.Form["value"];
+            String type = Request.Form["type"];
+            String value = Request.Form["value"];
 
-            if (t == "Author")
+            if (type == "Author")
             {
                
-                List<product> f = (from x in db.products   where x.author == v select x).ToList();
+                List<product> books = (from x in db.products   where x.author == value select x).ToList();
                 
-                return View(f);
+                return View(books);
             }
-            else if (t == "Price")
+            else if (type == "Price")
             {
-                String[] items=v.Split('-');
+                String[] items=value.Split('-');
                 start = Int32.Parse(items[0]);
                 end = Int32.Parse(items[1]);
-                List<product> f = (from d in db.products where d.price>=start && d.price<end select d).ToList();
+                List<product> books = (from d in db.products where d.price>=start && d.price<end select d).ToList();
                
-                return View(f);
+                return View(books);
             }
             return RedirectToAction("index");
 
